@@ -2,14 +2,13 @@
  * Runs one level's mission in each scene. On enable it waits for the player car, picks the level
  * to play from saved progress, spawns police-chase target cars when needed, and copies the first
  * part's time limit into ActiveTime. Each frame Update enables the current part and passes it to
- * the free-ride, time-trial or arcade check. It then moves to the next part when the current one
+ * the free-ride, time-trial, arcade or police-chase check. It then moves to the next part when the current one
  * ends, opens the win or game-over window once, and ticks the countdown through TimeCount.
  * Progress is kept in PlayerPrefs under keys built from the game mode and level number, and static
  * flags expose the mission state to other scripts.
  */
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.UI;
 using InGame;
 using UnityEngine.SceneManagement;
@@ -345,6 +344,10 @@ public class QwestManager : MonoBehaviour
                          if(UserQwest.QwestType == qwestType.Arcade)
                         {
                             ArcadeQwest(QwestPart);
+                        }
+                         if (UserQwest.QwestType == qwestType.PoliceChase)
+                        {
+                            PoliceQwest(QwestPart);
                         }
                     }
                 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using UnityEngine.SceneManagement;
-using InGame.myClass;
+using static InGame.myClass;
 
 
 public class SpawnMechanic : MonoBehaviour{

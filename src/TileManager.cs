@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using InGame.myClass;
+using static InGame.myClass;
 
 public class TileManager : MonoBehaviour {
 

@@ -153,7 +153,7 @@ public class TraficCarControl : MonoBehaviour {
 
         LoaderInst = GameObject.Find("[GameManager]").GetComponent<InGame.Loader>();
 
-        if (Driver == myClass.driverType.None_)
+        if (Driver == myClass.driverType.NULL)
         {
             Invoke("GetThisCarSetings", Time.deltaTime);
             return;

@@ -15,6 +15,8 @@ public class TrafikCarSkin : MonoBehaviour {
         public Texture CarSkin;
 
         public skin(Color CarColor, Texture CarSkin) {
+            this.CarColor = CarColor;
+            this.CarSkin = CarSkin;
         }
     }
 

@@ -67,7 +67,7 @@ public class UserManager : MonoBehaviour
         public reward() { }
     }
 
-    public enum GameMode { FreeRide, PoliceChase, Arcade, TimeTrial }
+    public enum GameMode { FreeRide, PoliceChase, Arcade, TimeTrial, Duels, Null }
 
     public static UserManager Instanc;              //patiesais vadtiba singls
 

@@ -166,7 +166,7 @@ namespace InGame {
 
         void GetGameQwestSetings(QwestSetings QwestSet) {
             Debug.Log("QWEST SET FOUND!");
-            if (UserManager.GetGameMode == UserManager.GameMode.Free) { //--- ja brīvās brauksnas režīma pie ielādes, atņem, visus qwest punktus.
+            if (UserManager.GetGameMode == UserManager.GameMode.FreeRide) { //--- ja brīvās brauksnas režīma pie ielādes, atņem, visus qwest punktus.
                 ActiveQwests = QwestSet.GetFreeRideLevelQwests();
                 Debug.Log("FREE RIDE QWESTS SET!");
             }

@@ -188,7 +188,7 @@ public class target{
 public enum driverType{NULL,PLAYER_,AI_TRAFIK,AI_RASER,AI_POLICE,ONLINEUSER_}
 public enum CountDefin{Amount,TimeInMin,Distanc}
 public enum requirement{NULL,DontGetHit,DontGetDestroyd,DontDestroyTarget,StopTarget,FinishInTime,DestroydTarget}
-public enum qwestType{NULL,PoliceChase,Arcade,FreeRide,TimeTrial}
+public enum qwestType{NULL,PoliceChase,Arcade,FreeRide,TimeTrial,PoliceInSea}
 public enum TaskType{NULL,PASIVE,ACTIVE,COLLECT}
 public enum carType{CivilCar,RaceCar,PoliceCar,HeavyTruck}
 
