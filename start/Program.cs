@@ -90,10 +90,13 @@ namespace GameStart
             return (KeyCode)Enum.Parse(typeof(KeyCode), name);
         }
 
-        // A click presses and releases the button in one frame: its listeners run as the scene wired them.
+        // A click presses and releases the button in one frame: its listeners run as the scene wired
+        // them, and what a listener throws is logged, as Unity's event system does.
         static void Click(string name)
         {
-            Find<Button>(name).onClick.Invoke();
+            Button button = Find<Button>(name);
+            try { button.onClick.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         static T Find<T>(string name) where T : Component
