@@ -425,6 +425,10 @@ public class QwestManager : MonoBehaviour
                                     OpenGameEndWind(UiPopUpManager.Wind.Complete);
                                 }
                             }
+                            if (UserQwest.QwestType == qwestType.PoliceChase)
+                            {
+                                OpenGameEndWind(UiPopUpManager.Wind.Complete);
+                            }
 
                         }
                     }

@@ -34,7 +34,7 @@ namespace GameStart
                 .Set("FinishLine", GameAssets.FinishLine);
             tiles.RoadLinesPos = (float[])GameAssets.Lanes.Clone();
             manager.AddComponent<SpawnMechanic>().Set("TraficCars", new[] { GameAssets.Hatchback, GameAssets.Sedan, GameAssets.Truck })
-                .Set("PicupObj", new[] { GameAssets.Coin, GameAssets.Nos }).Set("RoadLinesPos", GameAssets.Lanes.Clone()).Set("CarMarker", GameAssets.CarMarker);
+                .Set("PicupObj", new[] { GameAssets.Coin, GameAssets.Nos }).Set("RoadLinesPos", GameAssets.Lanes.Clone()).Set("CarMarker", GameAssets.CarMarker).Set("SpawnDistanc", 25f);
             manager.AddComponent<ObjSpawnManager>();
             manager.AddComponent<SoundManager>()
                 .Set("ButtonSound", Sound(SoundManager.soundType.Button, "Button", 0.2f)).Set("CoinSound", Sound(SoundManager.soundType.PickupCoins, "Coin", 0.3f))

@@ -182,7 +182,7 @@ namespace GameStart
 
             CarSetings cars = Obj("Cars", setings.transform).AddComponent<CarSetings>();
             AnimationCurve linear = new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
-            cars.Set("AxelerationCurve", linear).Set("BrackeCurve", linear).Set("HitDamage", new Damage(100, 100, 60, 60))
+            cars.Set("AxelerationCurve", linear).Set("BrackeCurve", linear).Set("HitDamage", new Damage(50, 50, 30, 30))
                 .Set("POLICE", new[] { Entry(Police, "A police interceptor.", 0.15f, 0.6f, 0.35f, 0.3f, 0.4f, 220, 180, carType.PoliceCar, 15000) })
                 .Set("RACECARS", new[] { Entry(Racer, "The fastest car on the road.", 0.2f, 0.7f, 0.45f, 0.4f, 0.5f, 260, 150, carType.RaceCar, 25000) })
                 .Set("TRAFICARS", new[] {
@@ -207,7 +207,7 @@ namespace GameStart
             qwests.AddComponent<TimeTrialProgresion>();
 
             ObstacleSetings world = Obj("World", setings.transform).AddComponent<ObstacleSetings>();
-            world.Set("Spawn", new ObstacleSetings.Obstacls(2f, 1f, new[] {
+            world.Set("Spawn", new ObstacleSetings.Obstacls(2f, 4f, new[] {
                 new ObjSpawnManager.Spawn(ObjSpawnManager.spawnType.Trafick, Sedan, 5),
                 new ObjSpawnManager.Spawn(ObjSpawnManager.spawnType.Trafick, Truck, 2),
                 new ObjSpawnManager.Spawn(ObjSpawnManager.spawnType.PickUp, Coin, 3) }));

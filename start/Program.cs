@@ -140,7 +140,7 @@ namespace GameStart
             Slider slider = item.GetComponent<Slider>();
             if (slider) { parts.Add("slider " + F(slider.value)); }
             Image image = item.GetComponent<Image>();
-            if (item.GetComponent<Button>()) { parts.Add("[button]"); }
+            if (item.GetComponent<Button>()) { parts.Add(image && image.sprite ? "[button " + image.sprite.name + "]" : "[button]"); }
             else if (image && image.enabled) { parts.Add((image.sprite ? image.sprite.name : "image") + " fill " + F(image.fillAmount)); }
             if (parts.Count > 0) { output.WriteLine(path + ": " + string.Join(" ", parts)); }
             foreach (Transform child in item)
