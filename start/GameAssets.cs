@@ -41,11 +41,11 @@ namespace GameStart
             pickupEffect = Effect("PickupEffect");
             pickupEffect.gameObject.AddComponent<SelfDestroy>();
 
+            Racer = Car("Racer", false);
+            Police = Car("Police", true);
+            Truck = Car("Truck", false);
             Hatchback = Car("Hatchback", false);
             Sedan = Car("Sedan", false);
-            Truck = Car("Truck", false);
-            Police = Car("Police", true);
-            Racer = Car("Racer", false);
 
             Coin = Pickup("Coin").gameObject;
             Coin.AddComponent<CointControl>();

@@ -16,6 +16,19 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         File.Delete("PlayerPrefs.txt");
+        Launch();
+    }
+
+    // A later start of the program: the running one shuts down (OnDisable, OnApplicationQuit) and a
+    // fresh one boots 01_CarLoby on the saved prefs.
+    protected static void Restart()
+    {
+        Host.Shutdown();
+        Launch();
+    }
+
+    static void Launch()
+    {
         Host.Reset();
         foreach (Type type in typeof(UserManager).Assembly.GetTypes())
         {
