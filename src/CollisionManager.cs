@@ -195,10 +195,6 @@ public class CollisionManager : MonoBehaviour
             atFront = true;
             frontObj = hit.transform;
         }
-        else
-        {
-            atFront = false;
-        }
 
         if (Physics.Raycast(transform.position + dir, Vector3.back, out hit, checkDistance, CollisLayer))
         {

@@ -197,7 +197,7 @@ namespace GameStart
                     Qwest("Free Ride II", "Drive on through heavier traffic.", qwestType.FreeRide, Part(requirement.DontGetDestroyd, 0, 5, 0)) })
                 .Set("TimeTrial", new[] {
                     Qwest("Time Trial", "Reach each checkpoint before the clock runs out.", qwestType.TimeTrial, Part(requirement.FinishInTime, 100, 0, 40), Part(requirement.FinishInTime, 100, 0, 30)),
-                    Qwest("Time Trial II", "Longer parts, less time.", qwestType.TimeTrial, Part(requirement.FinishInTime, 200, 0, 50), Part(requirement.FinishInTime, 200, 0, 45)) })
+                    Qwest("Time Trial II", "The long run to the finish line.", qwestType.TimeTrial, Part(requirement.FinishInTime, 700, 3, 0), Part(requirement.FinishInTime, 700, 3, 0), Part(requirement.FinishInTime, 700, 3, 0)) })
                 .Set("ArcadeQwests", new[] {
                     Qwest("Arcade", "Destroy the marked car before the clock runs out.", qwestType.Arcade, Targets(Part(requirement.DestroydTarget, 1, 2, 0), new target("Hatchback", Hatchback, Texture("TargetSkin")))),
                     Qwest("Arcade II", "Destroy two marked cars.", qwestType.Arcade, Targets(Part(requirement.DestroydTarget, 2, 2, 0), new target("Sedan", Sedan, Texture("TargetSkin")))) })
@@ -209,8 +209,7 @@ namespace GameStart
             ObstacleSetings world = Obj("World", setings.transform).AddComponent<ObstacleSetings>();
             world.Set("Spawn", new ObstacleSetings.Obstacls(2f, 4f, new[] {
                 new ObjSpawnManager.Spawn(ObjSpawnManager.spawnType.Trafick, Sedan, 5),
-                new ObjSpawnManager.Spawn(ObjSpawnManager.spawnType.Trafick, Truck, 2),
-                new ObjSpawnManager.Spawn(ObjSpawnManager.spawnType.PickUp, Coin, 3) }));
+                new ObjSpawnManager.Spawn(ObjSpawnManager.spawnType.Trafick, Truck, 2) }));
             return setings;
         }
 

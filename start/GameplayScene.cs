@@ -13,8 +13,11 @@ namespace GameStart
             Common.GoogleTraker();
             Common.EventSystem();
             Common.GameManager();
+            // The rig follows the player; the camera in it pulls back while a boost runs.
+            GameObject rig = Obj("CameraRig");
+            rig.AddComponent<CameraControler>();
             GameObject camera = Common.Camera();
-            camera.AddComponent<CameraControler>();
+            camera.transform.SetParent(rig.transform);
             camera.AddComponent<CameraInEfx>();
 
             GameObject canvas = Obj("Canvas");

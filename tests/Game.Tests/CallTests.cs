@@ -27,7 +27,7 @@ public class CallTests : GameTest
         progresion.GenerateTimeDistanc();
         progresion.Replace();
         // Part n: the distance grows by 10 n over 100; the time is 23 s plus 2 log10(n) minutes (n = 0 keeps 23 s).
-        Assert.Equal(new[] { (100, 0, 23), (110, 0, 23), (130, 0, 59), (160, 1, 20) }, Parts(qwests.GetComponent<QwestSetings>().GetTimeTrialQwests()));
+        Assert.Equal(new[] { (100, 0, 23), (110, 0, 23), (130, 0, 59), (160, 1, 20), (200, 1, 35) }, Parts(qwests.GetComponent<QwestSetings>().GetTimeTrialQwests()));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public class ProgressRuleTests : GameTest
     {
         Transform qwests = Loader.InGameSetings.Find("Qwests");
         TimeTrialProgresion progresion = qwests.GetComponent<TimeTrialProgresion>();
-        (int, int, int)[] setUp = { (100, 0, 40), (100, 0, 30), (200, 0, 50), (200, 0, 45) };
+        (int, int, int)[] setUp = { (100, 0, 40), (100, 0, 30), (700, 3, 0), (700, 3, 0), (700, 3, 0) };
         progresion.Replace();
         progresion.GenerateTimeDistanc();
         progresion.Clear();
