@@ -18,7 +18,7 @@ namespace GameStart
 
             GameObject garage = Obj("Garage");
             garage.AddComponent<SelectCar>().Set("Platform", Obj("Platform", garage.transform));
-            Obj("Version").AddComponent<VersionNumber>().VersionName = "Version 1.0";
+            Obj("Version").AddComponent<VersionNumber>().Set("VersionName", "Version 1.0").Set("font", new Font("VersionFont"));
 
             GameObject canvas = Obj("Canvas");
             canvas.AddComponent<Canvas>();
