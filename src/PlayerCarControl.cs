@@ -82,15 +82,15 @@ public class PlayerCarControl : MonoBehaviour {
 		}
 		gameObject.SendMessage ("UpdateAxeleration", axeleration + boost, SendMessageOptions.DontRequireReceiver);
 
-		//---- stūrēšana
+		//---- stūrēšana: pa kreisi uz -x, pa labi uz +x
 		float lineFlow = 0f;
 		if (Input.GetKey (KeyCode.LeftArrow))
-			lineFlow = 1f;
-		if (Input.GetKey (KeyCode.RightArrow))
 			lineFlow = -1f;
+		if (Input.GetKey (KeyCode.RightArrow))
+			lineFlow = 1f;
 		if (steerTime > 0f) {
 			steerTime -= Time.deltaTime;
-			lineFlow = steerDir;
+			lineFlow = -steerDir;
 		}
 		if (lineFlow != 0f)
 			gameObject.SendMessage ("UpdateUserLine", lineFlow, SendMessageOptions.DontRequireReceiver);

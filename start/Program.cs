@@ -51,9 +51,13 @@ namespace GameStart
                         Host.Frame();
                         break;
                     case "hold":
-                        Input.Hold(Key(words[1]), true);
-                        Host.Run(Number(words[2]));
-                        Input.Hold(Key(words[1]), false);
+                        if (Enum.TryParse(words[1], out KeyCode key))
+                        {
+                            Input.Hold(key, true);
+                            Host.Run(Number(words[2]));
+                            Input.Hold(key, false);
+                        }
+                        else { HoldButton(words[1], Number(words[2])); }
                         break;
                     case "click":
                         Click(words[1]);
@@ -97,6 +101,17 @@ namespace GameStart
             Button button = Find<Button>(name);
             try { button.onClick.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
+        }
+
+        // A finger on an on-screen button: it goes down (touch count 1), the button is pressed as the
+        // scene wired it, the seconds run, then the finger comes up.
+        static void HoldButton(string name, float seconds)
+        {
+            Find<Button>(name);
+            Input.SetTouchCount(1);
+            Click(name);
+            Host.Run(seconds);
+            Input.SetTouchCount(0);
         }
 
         static T Find<T>(string name) where T : Component

@@ -16,7 +16,7 @@ public class CollisionRuleTests : RaceTest
         damage.Back = 20;
         damage.Right = 15;
         damage.Left = 10;
-        Do("hold UpArrow 3", lane > 0 ? "hold LeftArrow 1.5" : "hold RightArrow 1.5");
+        Do("hold UpArrow 3", lane > 0 ? "hold RightArrow 1.5" : "hold LeftArrow 1.5");
     }
 
     // A Sedan (speed index 0 when placed) placed just touching the player (the side sensors sit 0.1 inside the body).

@@ -46,19 +46,23 @@ public class GameplayTests : RaceTest
         Assert.True(GameObject.Find("TileHolder").transform.position.z < -100);
 
         Do("hold LeftArrow 1.5");
-        Assert.InRange(Player.transform.position.x, 3.6f, 3.75f);
-        Do("click Right", "wait 0.5");
-        Assert.InRange(Player.transform.position.x, 0f, 2.5f);
-        Do("hold RightArrow 1.5");
         Assert.InRange(Player.transform.position.x, -3.75f, -3.6f);
+        Do("click Right", "wait 0.5");
+        float right = Player.transform.position.x;
+        Assert.InRange(right, -2.5f, 0f);
+        Do("click Left", "wait 0.5");
+        Assert.True(Player.transform.position.x < right - 1);
+        Do("hold RightArrow 1.5");
+        Assert.InRange(Player.transform.position.x, 3.6f, 3.75f);
 
         Do("hold DownArrow 2");
         Assert.Equal(0, Car.GetSpeedIndex());
-        Do("click Gas", "click Gas", "click Gas");
-        float gas = Player.GetAxeleration();
-        Assert.True(gas > 0);
-        Do("click Brake");
-        Assert.True(Player.GetAxeleration() < gas);
+        Do("hold UpArrow 3");
+        float keys = Car.GetSpeedIndex();
+        Do("hold DownArrow 2", "hold Gas 3");
+        Assert.Equal(keys, Car.GetSpeedIndex(), 1);
+        Assert.Contains("Canvas/HUD/Speed/Digit1: Digit_0", Do("hold Brake 2", "show"));
+        Assert.Equal(0, Car.GetSpeedIndex());
     }
 
     [Fact]
@@ -156,7 +160,7 @@ public class GameplayTests : RaceTest
     {
         StartRace("TimeTrial");
         ClearRoad();
-        Do("hold LeftArrow 1", "hold UpArrow 5");
+        Do("hold RightArrow 1", "hold UpArrow 5");
         TraficCarControl sedan = Traffic(GameAssets.Sedan, 3.75f, 10);
         Assert.True(Until(() => Car.GetHitpoints() < 1, 3));
         string screen = Show();

@@ -123,7 +123,7 @@ public class QwestRuleTests : RaceTest
     {
         StartRace("Arcade");
         ClearRoad();
-        Do("hold UpArrow 2", "hold LeftArrow 1.5");
+        Do("hold UpArrow 2", "hold RightArrow 1.5");
         TraficCarControl target = Target(3.75f, 15);
         Do("wait 0.1");
         float back = Loader._Inst.Damage.Back;
@@ -138,7 +138,7 @@ public class QwestRuleTests : RaceTest
             Assert.Equal(1, Car.GetHitpoints());
             if (target.GetHitpoints() <= 0) { break; }
             Assert.False(Popups.CompleteWindOpen());
-            Do("hold RightArrow 0.3", "hold DownArrow 1.5", "hold LeftArrow 1", "wait 1");
+            Do("hold LeftArrow 0.3", "hold DownArrow 1.5", "hold RightArrow 1", "wait 1");
         }
         string screen = Do("wait 0.1", "show");
         Assert.Equal(1, UserManager.Instanc.DestroydCount());
@@ -153,7 +153,7 @@ public class QwestRuleTests : RaceTest
         StartRace("PoliceChase");
         ClearRoad();
         TraficCarControl racer = GameObject.FindWithTag("AI_Racer").GetComponent<TraficCarControl>();
-        Do("hold UpArrow 2", "hold LeftArrow 1.5");
+        Do("hold UpArrow 2", "hold RightArrow 1.5");
         Input.Hold(KeyCode.UpArrow, true);
         Assert.True(Until(() => racer.GetComponent<CollisionManager>().GetHitCount() > 0, 40));
         Assert.True(Until(() => racer.transform.position.z < -30, 5));
