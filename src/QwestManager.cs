@@ -455,6 +455,13 @@ public class QwestManager : MonoBehaviour
                 UiPopUpManager.Instanc.OpenWind(windType);
                 windIsOpen = true;
             }
+            // A won level of the other modes is marked completed and saved here (time trials save in
+            // Update), so LoadActiveQwest picks the next level on the next load.
+            if (windType == UiPopUpManager.Wind.Complete && UserQwest.QwestType != qwestType.TimeTrial)
+            {
+                UserQwest.Completed = true;
+                SaveQwestProgres(UserQwest, qwestLevel);
+            }
             g_qwestEnded = true;
             Debug.Log("ATVERAM LOGU: (" + windType.ToString() + ")");
 

@@ -87,6 +87,18 @@ public class QwestRuleTests : RaceTest
     }
 
     [Fact]
+    public void AWonLevelOfAnotherModeIsSaved_AndTheNextLoadPlaysTheNextLevel()
+    {
+        StartRace("FreeRide");
+        ClearRoad();
+        Do("hold UpArrow 3");
+        Traffic(GameAssets.Sedan, Car.transform.position.x, 3.5f);
+        Assert.True(Until(() => Popups.CompleteWindOpen(), 1));
+        Assert.True(PlayerPrefsX.GetBool("FreeRide_0_Com"));
+        Assert.Contains("Canvas/StartWind/Info/Title: \"Free Ride II\"", Do("click NextLevel", "wait 0.5", "show"));
+    }
+
+    [Fact]
     public void TimeTrial_FailsAtZeroTimeOrOnDestructionIntoGameOver()
     {
         StartRace("TimeTrial");
