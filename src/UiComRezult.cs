@@ -119,9 +119,9 @@ public class UiComRezult : MonoBehaviour {
 		}
 		else{
 			if(!RecivdReward){
-				UserManager.Instanc.AddCoin(CointsTotal);
-				
 				UserManager.Instanc.resetGamePlayReward();
+				
+				UserManager.Instanc.AddCoin(CointsTotal);
 				
 				RecivdReward=true;
 			}

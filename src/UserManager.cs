@@ -376,6 +376,7 @@ public class UserManager : MonoBehaviour
     public void resetGamePlayReward()
     {
         SAVE_UserStats();
+        if (UserPlayStats.coins > 0) { AddCoin(UserPlayStats.coins); }
 
         UserPlayStats.level = 0;
         UserPlayStats.distanc = 0;
@@ -385,8 +386,6 @@ public class UserManager : MonoBehaviour
         UserPlayStats.overtaks = 0;
         UserPlayStats.coins = 0;
         UserPlayStats.time = 0;
-
-        if (UserPlayStats.coins > 0) { AddCoin(UserPlayStats.coins); }
     }
 
     //======================STICK ON PLAYER

@@ -1,11 +1,12 @@
+using GameStart;
 using InGame;
 using UnityEngine;
 using Xunit;
 using static UserManager;
 
-// Rules the lobby and gameplay jobs rest on: UserManager's rewards and saved per-mode stats, and
+// Rules the lobby and gameplay jobs rest on: UserManager's rewards, coins and saved per-mode stats, and
 // TimeTrialProgresion's values.
-public class ProgressRuleTests : GameTest
+public class ProgressRuleTests : RaceTest
 {
     // A race of the mode ends as the Complete and game-over windows end it: the play stats are saved
     // to the mode's stats and reset.
@@ -71,6 +72,21 @@ public class ProgressRuleTests : GameTest
         Assert.Equal((1, GameMode.TimeTrial, 3.5f, 90, 2, 3), (saved.level, saved.inGame, saved.distanc, saved.time, saved.overtaks, saved.destroid));
         Assert.False(PlayerPrefs.HasKey("UserProgres_FreeRide"));
         Assert.False(PlayerPrefs.HasKey("UserProgres_Arcade"));
+    }
+
+    // The coins picked up are added once, with the reward total of a win.
+    [Fact]
+    public void PlayCoinsReachThePlayersCoinsOnceWithTheRewardOfAWin()
+    {
+        StartRace("FreeRide");
+        ClearRoad();
+        int coins = UserStats.coins;
+        Pickup(GameAssets.Coin, 0, 0);
+        Do("hold UpArrow 3");
+        Traffic(GameAssets.Sedan, Car.transform.position.x, 3.5f);
+        string total = Line(Do("wait 4", "show"), "Canvas/CompleteWind/Rewards/TotalBox/Total").Split('"')[1];
+        Do("click NextLevel", "wait 0.5");
+        Assert.Equal(coins + int.Parse(total) + 10, PlayerPrefs.GetInt("CoinAmount"));
     }
 
     [Fact]
