@@ -103,13 +103,12 @@ namespace GameStart
             catch (Exception e) { Debug.LogException(e); }
         }
 
-        // A finger on an on-screen button: it goes down (touch count 1), the button is pressed as the
-        // scene wired it, the seconds run, then the finger comes up.
+        // A finger on an on-screen button: the button is pressed as the scene wired it, the finger stays
+        // down (touch count 1) while the seconds run, then it comes up.
         static void HoldButton(string name, float seconds)
         {
-            Find<Button>(name);
-            Input.SetTouchCount(1);
             Click(name);
+            Input.SetTouchCount(1);
             Host.Run(seconds);
             Input.SetTouchCount(0);
         }
