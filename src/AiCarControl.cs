@@ -294,7 +294,7 @@ public class AiCarControl : MonoBehaviour {
 			}
 		} else {
 			if (DebugRayCast)
-				Debug.DrawLine (aiSensors.F_Right.position, aiSensors.F_Left.position + (cast_dir * rayCastDist), Color.green);
+				Debug.DrawLine (aiSensors.F_Right.position, aiSensors.F_Right.position + (cast_dir * rayCastDist), Color.green);
 		}
 
 		cast_dir.x = -1; 

@@ -85,6 +85,7 @@ public class CarDestructions : MonoBehaviour {
 					if (dist > 10) {
 						Destroy (AllOilSpils [i].obj.gameObject);
 						AllOilSpils.RemoveAt (i); 
+						i--;
 					}
 				}
 			}
@@ -101,7 +102,7 @@ public class CarDestructions : MonoBehaviour {
 
 		newOilSpil.position = transform.position + Vector3.up * 0.2f;
 		newOilSpil.localScale = Vector3.one * 0.1f;
-		newOilSpil.position += (Vector3.forward * (float)Random.Range(-1,1)) + (Vector3.right * (float)Random.Range(-1,1) );
+		newOilSpil.position += (Vector3.forward * (float)Random.Range(-1,2)) + (Vector3.right * (float)Random.Range(-1,2) );
 
 		AllOilSpils.Add (new spill(newOilSpil, newOilSpil.position, (float)Random.Range(2,5) * 0.25f));
 	}
@@ -137,7 +138,7 @@ public class CarDestructions : MonoBehaviour {
 
 			body.constraints = RigidbodyConstraints.None;
 			body.AddForce (Vector3.up * 252 + Vector3.forward * 252); 
-			body.AddTorque (new Vector3 (Random.Range (-1, 1), Random.Range (-1, 1), Random.Range (-1, 1) * 100f));
+			body.AddTorque (new Vector3 (Random.Range (-1f, 1f), Random.Range (-1f, 1f), Random.Range (-1f, 1f)) * 100f);
 			body.useGravity = true;
 			body.drag = 0.05f;
 
@@ -146,15 +147,15 @@ public class CarDestructions : MonoBehaviour {
 	}
 	void setNewMask()
 	{
-		gameObject.layer = 0 << LayerMask.NameToLayer("Wreckage");
+		gameObject.layer = LayerMask.NameToLayer("Wreckage");
 
 		foreach (Transform child in transform) {
-			child.gameObject.layer = 0 << LayerMask.NameToLayer("Wreckage");
+			child.gameObject.layer = LayerMask.NameToLayer("Wreckage");
 
 			if(child.childCount > 0)
 			{
 				foreach (Transform childC in child) {
-					childC.gameObject.layer = 0 << LayerMask.NameToLayer("Wreckage"); 
+					childC.gameObject.layer = LayerMask.NameToLayer("Wreckage"); 
 				}
 			}
 		}

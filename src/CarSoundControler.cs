@@ -173,14 +173,14 @@ public class CarSoundControler : MonoBehaviour
     {
         // The skid goes through SoundManager, not this object's sources, so MuteCarSounds does not
         // affect it.
-        SoundManager.Instanc.PlaySoundOfType(SoundManager.soundType.WheelScid);
+        if (SoundManager.Instanc) { SoundManager.Instanc.PlaySoundOfType(SoundManager.soundType.WheelScid); }
     }
 
     //Statņu motēšanas metode.
     public void MuteCarSounds(bool mute = false)
     {
         // When the global switch is off, both sources are muted whatever value is passed.
-        if (!SoundManager.Instanc.SoundSwich)
+        if (SoundManager.Instanc && !SoundManager.Instanc.SoundSwich)
         { mute = true; }
         CarEnganeSource.mute = mute;
         CarSmallSoundSource.mute = mute;

@@ -41,8 +41,9 @@ public class CointControl : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.transform.parent.tag == touchTargetTag) {
+		if (other.transform.parent && other.transform.parent.tag == touchTargetTag) {
 			transform.GetChild (0).GetComponent<MeshRenderer>().enabled = false;
+			GetComponent<Collider>().enabled = false;
 			UserManager.Instanc.AddCoin (amount, true);
 			SoundManager.Instanc.playCoinSound ();
 			Debug.Log ("Pacēla monētu !!!");

@@ -31,6 +31,10 @@ public class CountingFuel : MonoBehaviour {
         if (FuelAmount > 0) {
             FuelAmount -= amount;
         }
+
+        if(FuelAmount <= 0) {
+            FuelAmount = 0;
+        }
     }
 
     public float _FuelTotal() {//------ pilnā benzīna daudzums

@@ -48,8 +48,9 @@ public class NosBoost : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.transform.parent.tag == touchTargetTag) {
+		if (other.transform.parent && other.transform.parent.tag == touchTargetTag) {
 			transform.GetChild (0).GetComponent<MeshRenderer>().enabled = false;
+			GetComponent<Collider>().enabled = false;
 			UserManager.Instanc.AddBoost (1);
 
 			if (pickupEffect) {

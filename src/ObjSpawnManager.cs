@@ -38,7 +38,7 @@ public class ObjSpawnManager : MonoBehaviour {
     }
 
     void GetPlayer() {
-        Player = GameObject.FindGameObjectWithTag("Player").transform;
+        if (GameObject.FindGameObjectWithTag("Player")) Player = GameObject.FindGameObjectWithTag("Player").transform;
         closestObj = Player;
         GetSwpawnSetings();
         if (!Player) {
@@ -84,6 +84,8 @@ public class ObjSpawnManager : MonoBehaviour {
                 if (Pdist <= -10f || Pdist > (spawnAtDist) || Pdist > 120 * 2 - 10) {
                     Destroy(AllSpawndObj[i].gameObject);
                     AllSpawndObj.RemoveAt(i);
+                    i--;
+                    continue;
                 }
 
                 if (dist < (closestDist) && !closestObj) {

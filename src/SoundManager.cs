@@ -149,7 +149,6 @@ public class SoundManager : MonoBehaviour
     void Update()
     {
         PlayMusic();
-        MusicSorceComp.volume = MusicVolum;
         SfxSourceComp.volume = SoundVolum;
     }
 
@@ -229,9 +228,9 @@ public class SoundManager : MonoBehaviour
         if (MusicIsOnOff)
         {
             if (SceneManager.GetActiveScene().name == "01_CarLoby") 
-            { MusicSorceComp.clip = MenuSceneMussic.Clip; MusicSorceComp.volume = MenuSceneMussic.VolumeLevel; }
+            { MusicSorceComp.clip = MenuSceneMussic.Clip; MusicSorceComp.volume = MenuSceneMussic.VolumeLevel * MusicVolum; }
             if (SceneManager.GetActiveScene().name == "02_Gameplay") 
-            { MusicSorceComp.clip = GamePlayMussic.Clip; MusicSorceComp.volume = GamePlayMussic.VolumeLevel; }
+            { MusicSorceComp.clip = GamePlayMussic.Clip; MusicSorceComp.volume = GamePlayMussic.VolumeLevel * MusicVolum; }
                          
             if (!MusicSorceComp.isPlaying)
             {

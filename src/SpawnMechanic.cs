@@ -48,6 +48,7 @@ public class SpawnMechanic : MonoBehaviour{
     void Start() {
         if(SceneManager.GetActiveScene().name != "02_Gameplay") {
             Destroy(this);
+            return;
         }
         _Inst = this;
         tileManager = gameObject.GetComponent<TileManager>();
@@ -255,6 +256,7 @@ public class SpawnMechanic : MonoBehaviour{
             for (int i = 0; i < AllObstacls.Count; i++) {
                 if(AllObstacls[i] == null) {
                     AllObstacls.RemoveAt(i);
+                    i--;
                 } else {
                     Transform current = AllObstacls[i].transform;
                     float Pdist = Vector3.Distance(Player.position, current.position);

@@ -1,6 +1,5 @@
 /*
- * Writes the parent traffic car's current speed into this object's 3D text every frame, but Start
- * immediately schedules the object itself for destruction.
+ * Writes the parent traffic car's current speed into this object's 3D text every frame.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -14,7 +13,6 @@ public class SpeedReed : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Destroy(this.gameObject);
         thisControler =this.transform.parent.GetComponent<TraficCarControl>();
         text3DComp = this.GetComponent<TextMesh>();
     }

@@ -118,7 +118,7 @@ public class TileManager : MonoBehaviour {
 
 
 
-        if (PlayerInst != null) {
+        if (PlayerObj != null) {
             PlayerInst = PlayerCarControl._Inst;
             if (!PlayerInst) {
                 return;

@@ -613,6 +613,7 @@ public class TraficCarControl : MonoBehaviour {
             }
         }
 
+        actSpeed = CarStats.maxSpeed * 0.3f * lateAxelerat;
         //Ja ir auto priekšā
         if (Driver != myClass.driverType.PLAYER_ && CollManager)
         {
@@ -628,7 +629,6 @@ public class TraficCarControl : MonoBehaviour {
 
         //Kustināsana uz priekšu pa celiņiem//
         float f_Toble = Time.deltaTime * CarStats.agility * g_TileManager.GetTileSpeed() * 0.3f * CarAxelCurv.Evaluate(lateAxelerat);
-        actSpeed = CarStats.maxSpeed * 0.3f * lateAxelerat;
         f_Toble *= 1.3f - lateAxelerat;
         float linPos = RoadLinesPos[line];
 
@@ -713,7 +713,7 @@ public class TraficCarControl : MonoBehaviour {
 
         }
 
-        if (lineSwich != 0)
+        if (LastDir != 0)
         {
             lineSwich = LastDir;
         }

@@ -58,7 +58,7 @@ public class TrafikCarSkin : MonoBehaviour {
 
         } else
         if (ExtraSkin == null) {
-            CarSkin = _CarSkins[Random.Range(0, _CarSkins.Length - 1)].CarSkin;
+            CarSkin = _CarSkins[Random.Range(0, _CarSkins.Length)].CarSkin;
         }else {
             CarSkin = ExtraSkin;
             Debug.Log("SET TARGET SKIN: " + CarSkin.name);

@@ -56,8 +56,11 @@ public class CollisionRuleTests : RaceTest
         Do("hold DownArrow 2");
         TraficCarControl ahead = Traffic(GameAssets.Sedan, -3.75f, 20);
         Do("wait 1.5");
+        int speed = ahead.GetActualSpeed();
         Traffic(GameAssets.Truck, -3.75f, ahead.transform.position.z - 3.5f);
         Do("wait 0.02");
+        // The car hit from behind is pushed on: 40 more to its speed (133 km/h shown) in that frame.
+        Assert.InRange(ahead.GetActualSpeed(), speed + 133, speed + 134);
         Assert.Equal(1, ahead.GetComponent<CollisionManager>().GetHitCount());
         Assert.Equal("HitBack", ahead.transform.GetChild(0).GetComponent<Animator>().LastTrigger);
         Assert.Equal(1, ahead.GetHitpoints());

@@ -276,5 +276,11 @@ public class GameplayTests : RaceTest
         Assert.DoesNotContain("audio SoundBubble", Do("hold UpArrow 3", "hold DownArrow 0.3", "show"));
         Do("click Setings", "click SoundTab", "click SoundOnOff", "click NavigTab", "click Close");
         Assert.False(engine.mute);
+
+        // Without a SoundManager the car sounds are still muted while the settings popup is open.
+        UnityEngine.Object.Destroy(SoundManager.Instanc);
+        SoundManager.Instanc = null;
+        Do("hold DownArrow 1", "click Setings");
+        Assert.True(engine.mute);
     }
 }

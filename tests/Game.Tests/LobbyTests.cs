@@ -241,10 +241,11 @@ public class LobbyTests : GameTest
         screen = Do("click SoundOnOff", "click MusicOnOff", "slide SoundLevel 0.3", "slide MusicLevel 0.2", "wait 0.3", "show");
         Assert.Equal("SoundOnOff_Off", Sprite("SoundOnOff").name);
         Assert.Equal("MusicOnOff_Off", Sprite("MusicOnOff").name);
-        Assert.Contains("audio MusicPlayer: MenuMusic volume 0.20 muted", screen);
+        // The music plays at its track's volume (0.5) times the music level; while off it keeps its last volume.
+        Assert.Contains("audio MusicPlayer: MenuMusic volume 0.25 muted", screen);
         Assert.DoesNotContain("audio SoundObj", Do("click NavigTab", "show"));
         Assert.Equal(0.3f, GameObject.Find("SoundObj").GetComponent<AudioSource>().volume);
-        Assert.Contains("audio MusicPlayer: MenuMusic volume 0.20\n", Do("click SoundTab", "click MusicOnOff", "show"));
+        Assert.Contains("audio MusicPlayer: MenuMusic volume 0.10\n", Do("click SoundTab", "click MusicOnOff", "show"));
 
         Restart();
         screen = Do("wait 0.1", "click Setings", "click SoundTab", "wait 0.1", "show");
@@ -252,7 +253,7 @@ public class LobbyTests : GameTest
         Assert.Equal("MusicOnOff_On", Sprite("MusicOnOff").name);
         Assert.Contains("Canvas/Options/Sound/SoundLevel: slider 0.30", screen);
         Assert.Contains("Canvas/Options/Sound/MusicLevel: slider 0.20", screen);
-        Assert.Contains("audio MusicPlayer: MenuMusic volume 0.20\n", screen);
+        Assert.Contains("audio MusicPlayer: MenuMusic volume 0.10\n", screen);
     }
 
     [Fact]

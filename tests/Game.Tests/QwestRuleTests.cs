@@ -157,6 +157,9 @@ public class QwestRuleTests : RaceTest
         Assert.Contains("Canvas/HUD/ScoreBox/Score: \"1\"", screen);
         Assert.True(Popups.CompleteWindOpen());
         Assert.Contains("Canvas/CompleteWind/Rewards/Missin: \"OK\"", screen);
+        Assert.True(PlayerPrefsX.GetBool("Arcade_0_Com"));
+        // The wreck leaves the cars' layers, so no car's sensors see it.
+        Assert.Equal(LayerMask.NameToLayer("Wreckage"), target.gameObject.layer);
     }
 
     [Fact]
