@@ -231,9 +231,9 @@ public class QwestManager : MonoBehaviour
                 {
                     for (int i = 0; i < UserQwest.Parts.Count; i++)
                     {
-                        GameObject CarPrjfabe = null;
                         for (int j = 0; j < UserQwest.Parts[i].AllTargets.Length; j++)
                         {
+                            GameObject CarPrjfabe = null;
                             for (int n = 0; n < AllCarsOnDisck.Length; n++)
                             {
                                 if (UserQwest.Parts[i].AllTargets[j].TargetName == AllCarsOnDisck[n].name)

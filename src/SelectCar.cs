@@ -32,7 +32,8 @@ public class SelectCar : MonoBehaviour
 
     private void OnEnable()
     {
-        SetLobbyCars();
+        if (LobbyCars.Count == 0)
+            SetLobbyCars();
     }
 
     private void Awake()

@@ -69,7 +69,7 @@ public class UiButtonExt : MonoBehaviour
                 break;
             case ButtEvent.OpenLobby:
                 SceneManager.LoadScene("01_CarLoby");                
-                GoogleTraker.LogEvent("RACE", "Opened" + UiPopUpManager.Wind.Setings.ToString(), "", 1);
+                GoogleTraker.LogEvent("RACE", "OpenedLobby", "", 1);
                 break;
             case ButtEvent.ExitApp:
                 GoogleTraker.LogScreen("Exit Game");

@@ -49,8 +49,8 @@ public class UiComRezult : MonoBehaviour {
     {
 
         if (QwestManager.Instanc.GetActiveQwest().Parts[QwestManager.Instanc.GetQwestPartNr()].Completed &&
-            UserManager.GetGameMode == UserManager.GameMode.TimeTrial ||
-            UserManager.GetGameMode == UserManager.GameMode.Arcade)
+            (UserManager.GetGameMode == UserManager.GameMode.TimeTrial ||
+            UserManager.GetGameMode == UserManager.GameMode.Arcade))
         {
             QwestCommpleat = "OK";
         }

@@ -58,9 +58,9 @@ public class UiPopUpManager : MonoBehaviour {
 					
 					if(!AlrOpen){
 						AllOpentWindList.Add(AllWindList[i]);
-						AllWindList[i].isOpen=true;
-						AllWindList[i].windTransform.SetActive(true);
-					}		
+					}
+					AllWindList[i].isOpen=true;
+					AllWindList[i].windTransform.SetActive(true);
 				}
 				else{
 					AllWindList[i].isOpen=true;

@@ -20,6 +20,7 @@ public class UiSliderExt : MonoBehaviour {
 		
 		}
 		void OnEnable () {
+			if(!SliderComp) SliderComp=GetComponent<Slider>();
 
 			if(Slider.SlideType ==UiSliderExt.type.Music){
 			SliderComp.value=PlayerPrefs.GetFloat("MusicLevel");

@@ -64,7 +64,7 @@ public class UiSpeedIndicator : MonoBehaviour {
 	void SetIndic () {
 		rotAngle=-(-180+(240*PlayerCarControler.GetSpeedIndex()));
 		if(speedType==speedID.KMH){Rate=1;}
-		if(speedType==speedID.MPH){Rate=0.5f;}
+		if(speedType==speedID.MPH){Rate=0.62f;}
 	}
 
 

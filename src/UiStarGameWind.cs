@@ -51,8 +51,9 @@ public class UiStarGameWind : MonoBehaviour {
 		}
 		}
 		else{
-		if(Input.GetKeyDown(KeyCode.Space)){
+		if(Input.GetKeyDown(KeyCode.Space) && startCount==false){
 			Invoke("CountBeforStart",Time.deltaTime);
+			startCount=true;
 		}
 		}
 

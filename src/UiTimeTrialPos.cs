@@ -95,7 +95,7 @@ public class UiTimeTrialPos : MonoBehaviour {
                             qwPart++;//---- uzlabojam qwest progresu
                         }
 
-                        if (_ActiveQwest.Parts[qwPart].Completed) {
+                        else if (_ActiveQwest.Parts[qwPart].Completed) {
                             ChekPointWind.SetInfo("Point " + (i + 1), "Finisht"); //------ aktivizē statusa vinju
 
                             TimePoints[i].rectPoint.GetChild(0).GetComponent<Image>().sprite = cpTrueImg; //--- uzlikt checkpoint fonu - True

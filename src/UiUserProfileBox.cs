@@ -14,6 +14,7 @@ public class UiUserProfileBox : MonoBehaviour {
 											
 	void Awake(){
 		string S=PlayerPrefs.GetString("UserName");
+		Input.text=S;
 		if(S==string.Empty || S=="Enter Your Name"){
 			Input.text="Enter Your Name";
 		}

@@ -102,7 +102,7 @@ namespace GameStart
             Slider slider = level.AddComponent<Slider>();
             slider.minValue = 0;
             slider.maxValue = 1;
-            level.AddComponent<UiSliderExt>().Set("Slider", new UiSliderExt.exSlider(type, 0)).Set("SliderComp", slider);
+            level.AddComponent<UiSliderExt>().Set("Slider", new UiSliderExt.exSlider(type, 0));
         }
     }
 }

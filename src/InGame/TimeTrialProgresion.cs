@@ -56,6 +56,7 @@ namespace InGame
 		public void Replace()
 		{
 			if (DistTimeList.Count > 0) {
+				if (TimeTrialQwests == null) TimeTrialQwests = transform.GetComponent<QwestSetings> ().GetTimeTrialQwests ();
 				int Id = 0; 
 				for (int q = 0; q < TimeTrialQwests.Length; q++) {
 

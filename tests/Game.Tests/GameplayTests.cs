@@ -19,8 +19,12 @@ public class GameplayTests : RaceTest
         Assert.Contains("Racer (AI_Racer) at 0.00 0.00 200.00", screen);
         Assert.Equal("(0.0, 2.0, 200.0)", Find<TargetCarIndicator>().transform.position.ToString());
         Assert.False(UserManager.GameEnabled);
+        // Opening the start window that is open already keeps it shown.
+        Popups.OpenWind(UiPopUpManager.Wind.Start);
+        Assert.Contains("Canvas/StartWind/Info/Title", Show());
 
-        Assert.Contains("Canvas/StartWind/Count: \"03\"", Do("key Space", "wait 0.1", "show"));
+        // A second Space starts no second countdown.
+        Assert.Contains("Canvas/StartWind/Count: \"03\"", Do("key Space", "wait 0.1", "key Space", "show"));
         Assert.Contains("Canvas/StartWind/Count: \"01\"", Do("wait 1.4", "show"));
         Assert.Contains("Canvas/StartWind/Count: \"GO!\"", Do("wait 0.7", "show"));
         Assert.False(UserManager.GameEnabled);

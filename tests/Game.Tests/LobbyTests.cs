@@ -147,6 +147,11 @@ public class LobbyTests : GameTest
         }
         Assert.Contains("Canvas/Garage/Name: \"Racer\"", Do("click Left", "show"));
         Assert.Equal("Racer", SelectCar.Instanc.GetCarName());
+        // The garage turned off and on again keeps its cars.
+        SelectCar.Instanc.gameObject.SetActive(false);
+        SelectCar.Instanc.gameObject.SetActive(true);
+        Assert.Equal(5, GameObject.Find("Platform").transform.childCount);
+        Assert.Equal("Racer", SelectCar.Instanc.GetCarName());
 
         screen = Do("click StyleTab", "show");
         Assert.Contains("Canvas/Garage/Style/", screen);
