@@ -120,7 +120,7 @@ public class AiCarControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		maxBrackeDist = rayCastDist * 1; 
+		maxBrackeDist = rayCastDist; 
 
 		if (!playerTransf)
 			GetPlayerInstanc ();

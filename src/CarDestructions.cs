@@ -98,18 +98,18 @@ public class CarDestructions : MonoBehaviour {
 
 	void SpillCarOil()
 	{
-		Transform newOilSpil = (Transform)Instantiate (OilSpillObj);
+		Transform newOilSpil = Instantiate (OilSpillObj);
 
 		newOilSpil.position = transform.position + Vector3.up * 0.2f;
 		newOilSpil.localScale = Vector3.one * 0.1f;
-		newOilSpil.position += (Vector3.forward * (float)Random.Range(-1,2)) + (Vector3.right * (float)Random.Range(-1,2) );
+		newOilSpil.position += (Vector3.forward * Random.Range(-1,2)) + (Vector3.right * Random.Range(-1,2) );
 
-		AllOilSpils.Add (new spill(newOilSpil, newOilSpil.position, (float)Random.Range(2,5) * 0.25f));
+		AllOilSpils.Add (new spill(newOilSpil, newOilSpil.position, Random.Range(2,5) * 0.25f));
 	}
 
 	void CreatSmokeExpl()
 	{
-		GameObject SmokObj = Instantiate (CarExplosion.gameObject, transform.position, Quaternion.Euler(Vector3.right * 90)) as GameObject;
+		GameObject SmokObj = Instantiate (CarExplosion.gameObject, transform.position, Quaternion.Euler(Vector3.right * 90));
 
 		SmokObj.AddComponent<SelfDestroy> ();
 		SmokObj.transform.SetParent (transform);

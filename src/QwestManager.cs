@@ -153,8 +153,7 @@ public class QwestManager : MonoBehaviour
     public qwest ReQwestProgres(UserManager.GameMode ReqGameMode, int level)
     {
         string qwestString = PlayerPrefs.GetString(ReqGameMode.ToString() + "_" + level);
-        qwest Qwest = JsonUtility.FromJson<qwest>(qwestString);
-        return Qwest;
+        return JsonUtility.FromJson<qwest>(qwestString);
     }
     /// <summary>
     /// Before the first play (PlayCount 0) it returns 0 and writes 0 as the latest level under the
@@ -307,8 +306,7 @@ public class QwestManager : MonoBehaviour
 
     private float getDistanc(Transform target)
     {
-        float dist = Vector3.Distance(Player.transform.position, target.position);
-        return dist;
+        return Vector3.Distance(Player.transform.position, target.position);
     }
     /// <summary>
     /// Uzdevumu pārvaldīšanas Update metode, kura uzrauga uzdevuma izpildes stāvokļus un progresu.

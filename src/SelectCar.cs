@@ -172,10 +172,7 @@ public class SelectCar : MonoBehaviour
             }
             int A = Loader._Inst.GetSpecCarControler(_objA.name).CarEngane.CarPrice;
             int B = Loader._Inst.GetSpecCarControler(_objB.name).CarEngane.CarPrice;
-            int t = A.CompareTo(B);
-            if (t != 0)
-                return t;
-            return 0;
+            return A.CompareTo(B);
         }
     }
 }

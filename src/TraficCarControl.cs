@@ -237,7 +237,7 @@ public class TraficCarControl : MonoBehaviour {
 
             if (!GetComponent<ScoringCar>())
             {
-                ScoringCar scoringAdd = gameObject.AddComponent<ScoringCar>();
+                gameObject.AddComponent<ScoringCar>();
             }
 
         }
@@ -307,8 +307,8 @@ public class TraficCarControl : MonoBehaviour {
         {
             if (!GetComponent<AiCarControl>())
             {
-                AiCarControl temp = gameObject.AddComponent<AiCarControl>();
-                temp.CollisLayer = ((1 << LayerMask.NameToLayer("Cars")) | (1 << LayerMask.NameToLayer("PlayerCar")));
+                AiCarControl aiControl = gameObject.AddComponent<AiCarControl>();
+                aiControl.CollisLayer = ((1 << LayerMask.NameToLayer("Cars")) | (1 << LayerMask.NameToLayer("PlayerCar")));
             }
             if (Driver == myClass.driverType.AI_RASER)
             {
@@ -372,8 +372,7 @@ public class TraficCarControl : MonoBehaviour {
 
     public float GetHitpoints()
     {
-        float Perc = actHitpoints / CarStats.maxHitpoints;
-        return Perc;
+        return actHitpoints / CarStats.maxHitpoints;
     }
 
     public myClass.Engane GetCarStats()
@@ -412,20 +411,20 @@ public class TraficCarControl : MonoBehaviour {
                 {
                     if (actHitpoints < CarStats.maxHitpoints / 2)
                     {
-                        activeSmoke = (Transform)Instantiate(Smoke, transform.position, Quaternion.identity);
+                        activeSmoke = Instantiate(Smoke, transform.position, Quaternion.identity);
                         activeSmoke.eulerAngles = Vector3.left * 90;
                         activeSmoke.SetParent(transform.GetChild(0));
-                        activeSmoke.localPosition = ((Vector3.up * 0.2f) + Vector3.forward) * 1;
+                        activeSmoke.localPosition = (Vector3.up * 0.2f) + Vector3.forward;
                     }
                 }
                 if (activeFlame == null && activeSmoke != null)
                 {
                     if (actHitpoints < CarStats.maxHitpoints / 4)
                     {
-                        activeFlame = (Transform)Instantiate(Flame, transform.position, Quaternion.identity);
+                        activeFlame = Instantiate(Flame, transform.position, Quaternion.identity);
                         activeFlame.eulerAngles = Vector3.left * 90;
                         activeFlame.SetParent(transform.GetChild(0));
-                        activeFlame.localPosition = ((Vector3.up * 0.2f) + Vector3.forward) * 1;
+                        activeFlame.localPosition = (Vector3.up * 0.2f) + Vector3.forward;
                     }
                 }
 
@@ -746,10 +745,10 @@ public class TraficCarControl : MonoBehaviour {
             }
 
             //Aprekina nepieciesamo RPM//
-            float newPos = (axelerat / grRatio[activGear]) * 1f;
+            float newRpm = axelerat / grRatio[activGear];
 
             //Uzdevam auto rpm//
-            EnginRpmIndex = Mathf.Lerp(EnginRpmIndex, newPos, Time.deltaTime * 10);
+            EnginRpmIndex = Mathf.Lerp(EnginRpmIndex, newRpm, Time.deltaTime * 10);
     }
 
     public float GetRpmIndex(){
@@ -767,14 +766,12 @@ public class TraficCarControl : MonoBehaviour {
 
     public int changLineDir()
     {
-        int LastPos = lineSwich;
-        return LastPos;
+        return lineSwich;
     }
 
     public float GetSpeedIndex()
     {
-        float index = lateAxelerat;
-        return index;
+        return lateAxelerat;
     }
 
     public int GetActualSpeed()

@@ -76,8 +76,7 @@ public class UiButtonExt : MonoBehaviour
                 Application.Quit();
                 break;
             case ButtEvent.CarSignall:
-                TraficCarControl carScr = GameObject.FindGameObjectWithTag("Player").GetComponent<TraficCarControl>();
-                carScr.CarSignal();
+                GameObject.FindGameObjectWithTag("Player").GetComponent<TraficCarControl>().CarSignal();
                 break;
             case ButtEvent.SoundOnOff:
                 SoundManager.Instanc.SoundOnOff();

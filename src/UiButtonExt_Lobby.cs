@@ -36,8 +36,7 @@ public class UiButtonExt_Lobby : MonoBehaviour
 
     public void OnButtonPress()
     {
-        GameObject _eventSys = GameObject.Find("EventSystem");
-        _eventSys.GetComponent<EventSystem>().SetSelectedGameObject(null);
+        GameObject.Find("EventSystem").GetComponent<EventSystem>().SetSelectedGameObject(null);
         GetComponent<Button>().Select();
 
         switch (thisButtonAction)

@@ -137,11 +137,6 @@ public class UiPopUpManager : MonoBehaviour {
 	}
 
 	public bool isEnyWindOpen(){
-		bool isOpen=false;
-
-		if(AllOpentWindList.Count>0){
-			isOpen=true;
-		}
-		return isOpen;
+		return AllOpentWindList.Count>0;
 	}
 }

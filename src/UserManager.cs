@@ -367,9 +367,7 @@ public class UserManager : MonoBehaviour
 
     public int GetTotalReward()
     {
-        int totall = GetReward().distancRew + GetReward().overtakeRew + GetReward().hiSpeedRew + GetReward().MissAcomplisht;
-
-        return totall;
+        return GetReward().distancRew + GetReward().overtakeRew + GetReward().hiSpeedRew + GetReward().MissAcomplisht;
     }
 
     //nominet visu ieguvto
@@ -416,9 +414,8 @@ public class UserManager : MonoBehaviour
     {
         for (int i = 0; i < GameModStats.Length; i++)
         {
-            Stats loadStat = new Stats();
             string data = PlayerPrefs.GetString("UserProgres_" + GameModStats[i].inGame.ToString());
-            loadStat = JsonUtility.FromJson<Stats>(data);
+            Stats loadStat = JsonUtility.FromJson<Stats>(data);
             if (loadStat != null && loadStat.inGame == GameModStats[i].inGame)
             { GameModStats[i] = loadStat; }
         }

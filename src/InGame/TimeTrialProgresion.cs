@@ -23,7 +23,6 @@ namespace InGame
 
 		public void GenerateTimeDistanc()
 		{
-			TimeTrialQwests = new myClass.qwest[transform.GetComponent<QwestSetings>().GetTimeTrialQwests().Length];
 			TimeTrialQwests = transform.GetComponent<QwestSetings> ().GetTimeTrialQwests ();
 
 			int ResultDist = System.Convert.ToInt32(startDist * 100);
