@@ -242,19 +242,19 @@ public class AiCarControl : MonoBehaviour {
 	{
 		aiSensors = CollManager.GetSensors();
 		RaycastHit FrontRigt_C, FrontLeft_C;
-		RaycastHit FrontRightSide, FrontLeftSide, FRontRight, FrontLeft;
+		RaycastHit FrontRightSide, FrontLeftSide, FrontRight, FrontLeft;
 
 		RaycastHit BackRigt, BackLeft_C;
 		RaycastHit BackRightSide, BackLeftSide, BackRight, BackLeft;
 
 		Vector3 cast_dir = Vector3.zero;
 
-		float s = 2f;
+		float rayScale = 2f;
 
 		cast_dir.z = 1; 
 
 		// F_Right - Ray // 
-		if (Physics.Raycast (aiSensors.F_Right.position, cast_dir,out FrontRigt_C, rayCastDist * s, CollisLayer)) {
+		if (Physics.Raycast (aiSensors.F_Right.position, cast_dir,out FrontRigt_C, rayCastDist * rayScale, CollisLayer)) {
 			frontSideBusy = true;
 			FrontObj = FrontRigt_C.transform; 
 
@@ -264,11 +264,11 @@ public class AiCarControl : MonoBehaviour {
 			}
 		} else {
 			if (DebugRayCast)
-				Debug.DrawLine (aiSensors.F_Right.position, aiSensors.F_Right.position + (cast_dir * rayCastDist * s), Color.green);
+				Debug.DrawLine (aiSensors.F_Right.position, aiSensors.F_Right.position + (cast_dir * rayCastDist * rayScale), Color.green);
 		}
 
 		// F_Left - Ray //
-		if (Physics.Raycast (aiSensors.F_Left.position, cast_dir,out FrontLeft_C, rayCastDist * s, CollisLayer)) {
+		if (Physics.Raycast (aiSensors.F_Left.position, cast_dir,out FrontLeft_C, rayCastDist * rayScale, CollisLayer)) {
 			frontSideBusy = true; 
 			FrontObj = FrontLeft_C.transform; 
 
@@ -278,7 +278,7 @@ public class AiCarControl : MonoBehaviour {
 		} else 
 		{
 			if(DebugRayCast)
-				Debug.DrawLine (aiSensors.F_Left.position, aiSensors.F_Left.position + (cast_dir * rayCastDist * s), Color.green);
+				Debug.DrawLine (aiSensors.F_Left.position, aiSensors.F_Left.position + (cast_dir * rayCastDist * rayScale), Color.green);
 		}
 
 		// F_Right - Ray side // 
@@ -314,11 +314,11 @@ public class AiCarControl : MonoBehaviour {
 		cast_dir.z = 0.2f; 
 		cast_dir.x = 1; 
 
-		if (Physics.Raycast (aiSensors.F_Right.position, cast_dir, out FRontRight, rayCastDist, CollisLayer)) {
+		if (Physics.Raycast (aiSensors.F_Right.position, cast_dir, out FrontRight, rayCastDist, CollisLayer)) {
 			rightSideBusy= true; 
 
 			if (DebugRayCast) {
-				Debug.DrawLine (aiSensors.F_Right.position, FRontRight.point, Color.red);
+				Debug.DrawLine (aiSensors.F_Right.position, FrontRight.point, Color.red);
 			}
 		} else {
 			if (DebugRayCast)
@@ -343,7 +343,7 @@ public class AiCarControl : MonoBehaviour {
 		cast_dir = Vector3.zero;
 		cast_dir.z = -2f;
 		// B_Right - Ray // 
-		if (Physics.Raycast (aiSensors.B_Right.position, cast_dir, out BackRigt, rayCastDist * s, CollisLayer)) {
+		if (Physics.Raycast (aiSensors.B_Right.position, cast_dir, out BackRigt, rayCastDist * rayScale, CollisLayer)) {
 			backSideBusy = true; 
 
 			if (DebugRayCast) {
@@ -356,7 +356,7 @@ public class AiCarControl : MonoBehaviour {
 		}
 
 		// B_Left - Ray //
-		if (Physics.Raycast (aiSensors.B_Left.position, cast_dir, out BackLeft_C, rayCastDist * s, CollisLayer)) {
+		if (Physics.Raycast (aiSensors.B_Left.position, cast_dir, out BackLeft_C, rayCastDist * rayScale, CollisLayer)) {
 			backSideBusy = true; 
 
 			if (DebugRayCast) {

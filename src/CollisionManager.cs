@@ -353,9 +353,9 @@ public class CollisionManager : MonoBehaviour
         if (thisCarContr.GetHitpoints() > 0.1f) {
 
             if(hitAtFront || hitAtBack) {
-                GameObject spark = Instantiate(FrontBackCollSmoke.gameObject, collPos, Quaternion.identity);
-                spark.AddComponent<SelfDestroy>();
-                spark.transform.SetParent(collObj.transform);
+                GameObject smoke = Instantiate(FrontBackCollSmoke.gameObject, collPos, Quaternion.identity);
+                smoke.AddComponent<SelfDestroy>();
+                smoke.transform.SetParent(collObj.transform);
             }
         }
     }

@@ -164,17 +164,17 @@ public class ObjSpawnManager : MonoBehaviour {
 
 
     int randomLine() {
-        bool dublicat = false;
-        int ul = 0;
-        while (!dublicat) {
-            ul = Random.Range(0, 4);
-            if (ul != lastLineNum) {
-                dublicat = true;
-                lastLineNum = ul;
+        bool lineFound = false;
+        int line = 0;
+        while (!lineFound) {
+            line = Random.Range(0, 4);
+            if (line != lastLineNum) {
+                lineFound = true;
+                lastLineNum = line;
                 break;
             }
         }
-        return ul;
+        return line;
     }
 
 
@@ -203,9 +203,9 @@ public class ObjSpawnManager : MonoBehaviour {
         [Range(1,10)]
         public int frequency;
 
-        public Spawn(spawnType objType, GameObject TrafickObj, int frequency) {
+        public Spawn(spawnType objType, GameObject SpawnObj, int frequency) {
             this.objType = objType;
-            this.SpawnObj = TrafickObj;
+            this.SpawnObj = SpawnObj;
             this.frequency = frequency;
         }
         public Spawn() {

@@ -24,17 +24,17 @@ public class QwestManager : MonoBehaviour
     public static QwestManager Instanc = null;
     /// <summary>
     /// The four static flags are read through the properties below. ResetQwestManager clears them
-    /// on every enable, and Update copies quest completion and start state into g_westComplet and
+    /// on every enable, and Update copies quest completion and start state into g_qwestComplet and
     /// g_qwestStarted every frame after setup.
     /// </summary>
     private static bool g_qwestBegans;
     private static bool g_qwestStarted;
-    private static bool g_westComplet;
+    private static bool g_qwestComplet;
     private static bool g_qwestEnded;
 
     public static bool QwestBegans { get { return g_qwestBegans; } }
     public static bool QwestStarted { get { return g_qwestStarted; } }
-    public static bool QwestComplet { get { return g_westComplet; } }
+    public static bool QwestComplet { get { return g_qwestComplet; } }
     public static bool QwestEnded { get { return g_qwestEnded; } }
 
     /// <summary>
@@ -111,7 +111,7 @@ public class QwestManager : MonoBehaviour
         {
             Instanc = GetComponent<QwestManager>();
             GamePlayMode = UserManager.GetGameMode;
-            g_westComplet = false;
+            g_qwestComplet = false;
             g_qwestStarted = false;
         }
  
@@ -133,7 +133,7 @@ public class QwestManager : MonoBehaviour
     {
         g_qwestBegans = false;
         g_qwestStarted = false;
-        g_westComplet = false;
+        g_qwestComplet = false;
         g_qwestEnded = false;
         startTime = 1;
     }
@@ -436,7 +436,7 @@ public class QwestManager : MonoBehaviour
                 // The countdown runs only while the quest is not completed.
                 TimeCount();
             }
-            g_westComplet = UserQwest.Completed;
+            g_qwestComplet = UserQwest.Completed;
             g_qwestStarted = UserQwest.itStarted;
         }
     }

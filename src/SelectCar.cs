@@ -45,14 +45,14 @@ public class SelectCar : MonoBehaviour
         GameObject[] CarArray = Resources.LoadAll<GameObject>("Cars/");
         for (int i = 0; i < CarArray.Length; i++)
         {
-            string tmpName = CarArray[i].name;
+            string carName = CarArray[i].name;
             // Instantiate adds "(Clone)" to the name, so the prefab name is restored. The
             // ownership key, the price lookup and GetCarName all rely on that name.
-            GameObject tmp = Instantiate(CarArray[i], Platform.transform);
-            tmp.name = tmpName;
-            tmp.transform.localPosition = Vector3.up * 0.2f;
-            tmp.transform.eulerAngles = Vector3.up * 180;
-            LobbyCars.Add(tmp);
+            GameObject car = Instantiate(CarArray[i], Platform.transform);
+            car.name = carName;
+            car.transform.localPosition = Vector3.up * 0.2f;
+            car.transform.eulerAngles = Vector3.up * 180;
+            LobbyCars.Add(car);
         }
         Platform.transform.eulerAngles = Vector3.up * 40;
 
@@ -101,8 +101,8 @@ public class SelectCar : MonoBehaviour
     {
         // The ownership flag is stored under "<name>_UserOwns". If it is false, StartGame does
         // nothing.
-        bool _iObtain = PlayerPrefsX.GetBool(GetCarName() + "_UserOwns");
-        if (_iObtain)
+        bool userOwns = PlayerPrefsX.GetBool(GetCarName() + "_UserOwns");
+        if (userOwns)
         {
             PlayerPrefs.SetString("PlayerCarName", GetCarName());
             GoogleTraker.LogEvent("MENU", "User using " + GetCarName() + " in " + UserManager.GetGameMode.ToString() + ".", string.Empty, 1);
@@ -113,16 +113,16 @@ public class SelectCar : MonoBehaviour
 
     public string GetCarName()
     {
-        string t = string.Empty;
+        string carName = string.Empty;
         for (int i = 0; i < LobbyCars.Count; i++)
         {
             if (LobbyCars[i].activeSelf)
             {
-                t = LobbyCars[i].name;
+                carName = LobbyCars[i].name;
                 break;
             }
         }
-        return t;
+        return carName;
     }
 
     public int carIdLobby()

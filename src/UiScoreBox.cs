@@ -11,14 +11,14 @@ public class UiScoreBox : MonoBehaviour {
 		Instanc = this;
 	}
 	void OnEnable(){
-		UserManager.GameMode _tmp=(UserManager.GameMode)PlayerPrefs.GetInt ("UserPlayMode");
-		if(_tmp==UserManager.GameMode.TimeTrial){
+		UserManager.GameMode playMode=(UserManager.GameMode)PlayerPrefs.GetInt ("UserPlayMode");
+		if(playMode==UserManager.GameMode.TimeTrial){
 			GetComponent<RectTransform>().anchoredPosition=Vector3.up*100;
 			for (int i = 0; i < UserScors.Length; i++) {
 				if(UserScors[i].Type== type.ScorePoints ) UserScors[i].rect.gameObject.SetActive(false);
 			}
 		}
-		if(_tmp==UserManager.GameMode.FreeRide){
+		if(playMode==UserManager.GameMode.FreeRide){
 			for (int i = 0; i < UserScors.Length; i++) {
 				if(UserScors[i].Type== type.ScorePoints ) UserScors[i].rect.gameObject.SetActive(false);
 			}

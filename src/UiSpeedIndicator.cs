@@ -75,24 +75,23 @@ public class UiSpeedIndicator : MonoBehaviour {
 			UserManager.inGameSpeed=actSpeed;
 			sID=Mathf.RoundToInt( actSpeed);
 
-			int q1=0;
-			int q2=0;
-			int q3=0;
+			int digit1=0;
+			int digit2=0;
+			int digit3=0;
 			string numStr=sID.ToString();
-			char[] wordArray;
-			wordArray = numStr.ToCharArray();
+			char[] digitChars = numStr.ToCharArray();
 			if(sID>=0){
-			q1=int.Parse(wordArray[wordArray.Length-1].ToString());
+			digit1=int.Parse(digitChars[digitChars.Length-1].ToString());
 			}
 			if(sID>=10){
-			q2=int.Parse(wordArray[wordArray.Length-2].ToString());
+			digit2=int.Parse(digitChars[digitChars.Length-2].ToString());
 			}
 			if(sID>=100){
-			q3=int.Parse(wordArray[wordArray.Length-3].ToString());
+			digit3=int.Parse(digitChars[digitChars.Length-3].ToString());
 			}
-			 digitImg1.sprite=AllDigits[q1];
-			 digitImg2.sprite=AllDigits[q2];
-			 digitImg3.sprite=AllDigits[q3];
+			 digitImg1.sprite=AllDigits[digit1];
+			 digitImg2.sprite=AllDigits[digit2];
+			 digitImg3.sprite=AllDigits[digit3];
 
 
 			speedProgresBar.GetComponent<Image>().fillAmount=PlayerCarControler.GetRpmIndex();

@@ -13,9 +13,9 @@ public class UiUserProfileBox : MonoBehaviour {
 	}
 											
 	void Awake(){
-		string S=PlayerPrefs.GetString("UserName");
-		Input.text=S;
-		if(S==string.Empty || S=="Enter Your Name"){
+		string userName=PlayerPrefs.GetString("UserName");
+		Input.text=userName;
+		if(userName==string.Empty || userName=="Enter Your Name"){
 			Input.text="Enter Your Name";
 		}
 	}
