@@ -262,7 +262,7 @@ public class SpawnMechanic : MonoBehaviour{
                     float Pdist = Vector3.Distance(Player.position, current.position);
                     dir = Vector3.Normalize(current.position - Player.position);
                     Pdist = Pdist * dir.z;
-                    if (Pdist <= -20f || Pdist > dist || Pdist > 120 * 2 - 10) {
+                    if (Pdist <= -20f || Pdist > dist || Pdist > spDist * 2 - 10) {
                         Destroy(AllObstacls[i].gameObject);
                     }
                 }
